@@ -3,8 +3,8 @@ using System;
 namespace System.Xml
 {
     /// <summary>
-    /// Constructors here take their arguments but keep nothing, so Message and InnerException carry
-    /// only base defaults.
+    /// Constructors hand the message and the inner exception on to the base class, so Message and
+    /// InnerException carry them.
     /// </summary>
     public class XmlException : SystemException
     {
@@ -13,10 +13,12 @@ namespace System.Xml
         }
 
         public XmlException(string message)
+            : base(message)
         {
         }
 
         public XmlException(string message, Exception innerException)
+            : base(message, innerException)
         {
         }
     }
