@@ -23,7 +23,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J1_ReadsEveryKindOfNode()
+    public void ReadsEveryKindOfNode()
     {
         var r = Reader("<?xml version='1.0'?><!DOCTYPE a [<!ENTITY e 'x'>]><!--c--><?pi do it?><a><b>x &lt;&amp;&#65;&#x42;&e;</b><![CDATA[<c>]]><e/></a>");
         Assert.Equal("XmlDeclaration xml=version='1.0' 0|DocumentType a=<!ENTITY e 'x'> 0|Comment =c 0|ProcessingInstruction pi=do it 0|"
@@ -31,7 +31,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J1_ReadsFromPathStreamAndTextReader()
+    public void ReadsFromPathStreamAndTextReader()
     {
         string xml = "<a x='1'>t</a>", path = Path.GetTempFileName();
         File.WriteAllText(path, xml, Encoding.UTF8);
@@ -49,7 +49,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J1_ReadStateGoesFromInitialToClosed()
+    public void ReadStateGoesFromInitialToClosed()
     {
         var r = Reader("<a/>");
         Assert.Equal(ReadState.Initial, r.ReadState);
@@ -71,7 +71,7 @@ public class ReaderTests
     [InlineData("<a><=/></a>", "name")]
     [InlineData("<a>&#xD800;</a>", "&#xD800;")]
     [InlineData("<p:a/>", "'p'")]
-    public void J1_MalformedInputThrowsAndLeavesError(string xml, string message)
+    public void MalformedInputThrowsAndLeavesError(string xml, string message)
     {
         var r = Reader(xml);
         Assert.Contains(message, Assert.Throws<XmlException>(() => Nodes(r)).Message);
@@ -81,7 +81,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J2_WalksAttributes()
+    public void WalksAttributes()
     {
         var r = Reader("<?xml version='1.0' encoding=\"utf-8\"?><a x='1' y=\"2\"><b/></a>");
         r.Read();
@@ -105,7 +105,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J3_SplitsAttributeValueIntoParts()
+    public void SplitsAttributeValueIntoParts()
     {
         var r = Reader("<a v='x &amp; y&e;z' w='1'/>");
         r.Read();
@@ -136,7 +136,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J4_ResolvesNamespaces()
+    public void ResolvesNamespaces()
     {
         string xml = "<r xmlns='urn:d' xmlns:p='urn:p'><p:a p:x='1' y='2'><b xmlns='urn:e' xml:lang='en'/></p:a></r>";
         Assert.Equal(":r=urn:d :xmlns=http://www.w3.org/2000/xmlns/ xmlns:p=http://www.w3.org/2000/xmlns/ p:a=urn:p p:x=urn:p :y= "
@@ -157,7 +157,7 @@ public class ReaderTests
     [InlineData(WhitespaceHandling.All, " Whitespace SignificantWhitespace Text EndElement Whitespace EndElement")]
     [InlineData(WhitespaceHandling.Significant, " SignificantWhitespace Text EndElement EndElement")]
     [InlineData(WhitespaceHandling.None, " Text EndElement EndElement")]
-    public void J5_HandlesWhitespace(WhitespaceHandling handling, string types)
+    public void HandlesWhitespace(WhitespaceHandling handling, string types)
     {
         var r = Reader("<a> <b xml:space='preserve'>\n<c/>x y</b>\t</a>");
         r.WhitespaceHandling = handling;
@@ -168,7 +168,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J6_ReadsTextAndBinaryContent()
+    public void ReadsTextAndBinaryContent()
     {
         var r = Reader("<r><t>a &amp; <![CDATA[<b>]]></t><c>abcdefg</c><h>01 02ff</h><s>AQL/</s></r>");
         r.Read();
@@ -194,7 +194,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J6_ContentErrorsAndStops()
+    public void ContentErrorsAndStops()
     {
         var r = Reader("<r><h>0g</h><s>A*==</s><t>x<c/>y</t></r>");
         r.Read();
@@ -208,7 +208,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J7_ReadsMarkup()
+    public void ReadsMarkup()
     {
         var r = Reader("<r><a x='1' y=\"&lt;\">t &amp; &#60;<b/><!--c--><![CDATA[d]]><?p q?></a><i><j/>k</i><!--z--></r>");
         r.Read();
@@ -223,7 +223,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J8_ResetStateReadsWhatTheStreamHoldsLater()
+    public void ResetStateReadsWhatTheStreamHoldsLater()
     {
         var stream = new MemoryStream();
         var r = new XmlTextReader(stream);
@@ -240,7 +240,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J9_ReadsRecordsWithContentHelpers()
+    public void ReadsRecordsWithContentHelpers()
     {
         var r = Reader("<?xml version='1.0'?>\n<!--list-->\n<list xmlns:n='urn:n'>\n <item><n:name>A</n:name><skip><x/>y</skip><note/></item>\n"
             + " <!--c--> <item><n:name>B</n:name><skip/><note>b</note></item>\n</list>");
@@ -260,7 +260,7 @@ public class ReaderTests
     }
 
     [Fact]
-    public void J9_HelpersThrowOnTheWrongNode()
+    public void HelpersThrowOnTheWrongNode()
     {
         var r = Reader("<a><b><c/></b></a>");
         Assert.Throws<XmlException>(() => r.ReadStartElement("b"));
